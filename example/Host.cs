@@ -62,6 +62,8 @@ public static class Host
         GameObject environment = new GameObject("Environment");
         BoxMovement boxes = environment.AddComponent<BoxMovement>();
         boxes.gameManager = manager;
+        // Set in the scene, so that the first circle waits for the first tick of the spawn countdown.
+        boxes.isSpawn = true;
         boxes.whiteCircleNorthPrefab = Circle("CircleNorth");
         boxes.whiteCircleEastPrefab = Circle("CircleEast");
         // North points above the view, east points right of it; one of each crosses the ninja's dash point.

@@ -36,10 +36,7 @@ public class BoxMovement : MonoBehaviour
     /// </summary>
     public Vector3 left = new Vector3(-1.0f, 0.0f, 0.0f);
     private Vector3 Right = new Vector3(1.0f, 0.0f, 0.0f);
-    /// <summary>
-    /// This vector points along negative z, so south boxes move in depth rather than up the screen.
-    /// </summary>
-    private Vector3 Up = new Vector3(0.0f, 0.0f, -1.0f);
+    private Vector3 Up = new Vector3(0.0f, 1.0f, 0.0f);
     private Vector3 Down = new Vector3(0.0f, -1.0f, 0.0f);
 
     // Use this for initialization
@@ -117,9 +114,7 @@ public class BoxMovement : MonoBehaviour
         if (randomNumber == 5 && !isSpawn)
         {
             Instantiate(whiteCircleNorthPrefab, spawnLocations[5].transform.position, spawnLocations[5].transform.rotation);
-            // This branch writes north circles into spawnEast while the other north branches write
-            // spawnNorth.
-            spawnEast = GameObject.FindGameObjectsWithTag("CircleNorth");
+            spawnNorth = GameObject.FindGameObjectsWithTag("CircleNorth");
             isSpawn = true;
         }
 
